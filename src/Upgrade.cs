@@ -127,6 +127,7 @@ public class Upgrade : MonoBehaviour
             nextbtn.enabled = true;
         }
         UpdateVehicleCost();
+        SetVehicleDetails();
 
         // Slides are staggered by delay. For example, striptop starts at 0.2s, mg at 0.6s, coins
         // at 1.0s and watchvidcons at 1.2s.
