@@ -40,7 +40,7 @@ public static class Program
         switch (w[0])
         {
             case "wait":
-                for (float t = 0.01f; t < float.Parse(w[1]); t += 0.02f) Engine.Frame();
+                for (int i = (int)Math.Round(float.Parse(w[1]) / 0.02f); i > 0; i--) Engine.Frame();
                 return;
             case "hold": Input.mouseButtons[0] = true; break;
             case "release": Input.mouseButtons[0] = false; break;

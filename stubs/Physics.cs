@@ -203,9 +203,9 @@ namespace UnityEngine
             Vector2 c = w.transform.position;
             Vector2 q = g.Closest(c, out bool inside);
             float dist = (c - q).magnitude;
-            if (!inside && dist >= w.radius) return;
+            if (!inside && dist >= w.radius + 0.01f) return;
             Vector2 n = dist > 0 ? (inside ? q - c : c - q) / dist : Vector2.up;
-            rb.transform.position += (Vector3)(n * (inside ? w.radius + dist : w.radius - dist));
+            rb.transform.position += (Vector3)(n * System.Math.Max(0, inside ? w.radius + dist : w.radius - dist));
             Vector2 r = q - (Vector2)rb.transform.position;
             float spin = rb.angularVelocity * Mathf.Deg2Rad;
             float vn = Vector2.Dot(rb.velocity + new Vector2(-spin * r.y, spin * r.x), n);

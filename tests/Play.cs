@@ -36,7 +36,7 @@ public abstract class Play
 
     protected static void Wait(float seconds)
     {
-        for (float t = 0.01f; t < seconds; t += 0.02f) Engine.Frame();
+        for (int i = (int)System.Math.Round(seconds / 0.02f); i > 0; i--) Engine.Frame();
     }
 
     protected static GameObject Find(string name) { return Engine.Find(name); }
