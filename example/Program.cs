@@ -86,7 +86,7 @@ public static class Program
             List<GameObject> page = Active(canvas.GetChild(i)).ToList();
             if (page.Count == 0) continue;
             string name = page[0].name;
-            s[name] = string.Join(", ", page.Where(g => g.GetComponent<Text>() && g.GetComponent<Text>().text != "").Select(g => g.name + " \"" + g.GetComponent<Text>().text + "\""));
+            s[name] = "open " + string.Join(", ", page.Where(g => g.GetComponent<Text>() && g.GetComponent<Text>().text != "").Select(g => g.name + " \"" + g.GetComponent<Text>().text + "\""));
             List<GameObject> buttons = page.Where(g => g.GetComponent<Button>()).ToList();
             Func<GameObject, bool> on = g => g.GetComponent<Button>().interactable && g.GetComponent<Button>().enabled;
             if (buttons.Count > 0)

@@ -9,7 +9,7 @@ public class UIManager : MonoBehaviour
 {
     public static UIManager Instance;
     /// <summary>
-    /// Set before the Menu scene loads; that scene opens this page at start.
+    /// Set before the Menu scene loads; that scene opens this page at start, once.
     /// </summary>
     public static pageToShow _startPage = pageToShow.menu;
 
@@ -30,6 +30,7 @@ public class UIManager : MonoBehaviour
                 ShowLevelSelection();
             else
                 ShowMenu();
+            _startPage = pageToShow.menu;
         }
     }
 

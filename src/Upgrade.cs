@@ -314,6 +314,7 @@ public class Upgrade : MonoBehaviour
         unlockstatus.text = "AVAILABLE";
         UpdateVehicleCost();
         CheckForShareBtn();
+        CheckMiddleBtn();
     }
 
     public void UnlockAllVehicles()

@@ -81,8 +81,6 @@ namespace UnityEngine
                 default: return new Color(V, p, q);
             }
         }
-
-        public override string ToString() { return $"RGBA({r:F2}, {g:F2}, {b:F2}, {a:F2})"; }
     }
 
     public static class Mathf

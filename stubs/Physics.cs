@@ -11,7 +11,7 @@ namespace UnityEngine
     {
         public Vector2 velocity;
         public float angularVelocity; // degrees per second
-        public float mass = 1, inertia = 1, gravityScale = 1;
+        public float mass = 1, inertia = 1;
         public bool freezeRotation;
         internal Vector2 force;
         internal float torque;
@@ -165,7 +165,7 @@ namespace UnityEngine
                     t.localAngle += rb.angularVelocity * dt;
                     continue;
                 }
-                rb.velocity += (rb.force / rb.mass + gravity * rb.gravityScale) * dt;
+                rb.velocity += (rb.force / rb.mass + gravity) * dt;
                 rb.force = Vector2.zero;
                 List<CircleCollider2D> wheels = Engine.Walk(rb.gameObject, false).OfType<CircleCollider2D>().Where(c => !c.isTrigger && c.enabled).ToList();
                 for (int pass = 0; pass < 4; pass++)
