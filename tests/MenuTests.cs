@@ -159,6 +159,7 @@ public class MenuTests : Play
         Assert.Equal("UNLOCK", Text("unlockstatus"));
         Wait(0.2f);
         Assert.Equal("AVAILABLE", Text("unlockstatus"));
+        Assert.False(garage.buyBtn.activeSelf);
         Assert.Equal(1, PlayerPrefsX.GetIntArray("HILLDRIVEVEHUPG", 0, 15)[2]);
     }
 
