@@ -69,21 +69,13 @@ public static class Program
         method.Invoke(target, w.Length > 1 ? new[] { Convert.ChangeType(w[1], method.GetParameters()[0].ParameterType) } : null);
     }
 
-    static IEnumerable<GameObject> Active(Transform t)
-    {
-        if (!t.gameObject.activeSelf) yield break;
-        yield return t.gameObject;
-        for (int i = 0; i < t.childCount; i++)
-            foreach (GameObject g in Active(t.GetChild(i))) yield return g;
-    }
-
     static Dictionary<string, string> State()
     {
         Dictionary<string, string> s = new Dictionary<string, string> { ["scene"] = Application.loadedLevelName };
         Transform canvas = Engine.Find("Canvas").transform;
         for (int i = 0; i < canvas.childCount; i++)
         {
-            List<GameObject> page = Active(canvas.GetChild(i)).ToList();
+            List<GameObject> page = Engine.Walk(canvas.GetChild(i).gameObject, false).OfType<Transform>().Select(t => t.gameObject).ToList();
             if (page.Count == 0) continue;
             string name = page[0].name;
             s[name] = "open " + string.Join(", ", page.Where(g => g.GetComponent<Text>() && g.GetComponent<Text>().text != "").Select(g => g.name + " \"" + g.GetComponent<Text>().text + "\""));

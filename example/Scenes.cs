@@ -3,6 +3,7 @@
 // reads are filled generically.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using LorvoNia;
 using UnityEngine;
@@ -201,13 +202,7 @@ public static class Scenes
         tc.fireEff1 = Obj("Fire1", truck.transform, typeof(ParticleSystem)).GetComponent<ParticleSystem>();
         tc.fireEff2 = Obj("Fire2", truck.transform, typeof(ParticleSystem)).GetComponent<ParticleSystem>();
         tc.DustEff = Obj("Dust", truck.transform, typeof(ParticleSystem)).GetComponent<ParticleSystem>();
-        SetLayer(truck.transform, layer);
+        foreach (Transform t in Engine.Walk(truck, true).OfType<Transform>()) t.gameObject.layer = layer;
         return truck;
-    }
-
-    static void SetLayer(Transform t, int layer)
-    {
-        t.gameObject.layer = layer;
-        for (int i = 0; i < t.childCount; i++) SetLayer(t.GetChild(i), layer);
     }
 }

@@ -71,13 +71,9 @@ public class iTween : MonoBehaviour
         float none = mode == Mode.By && kind == "scale" ? 1 : 0;
         Vector3 given = mode == Mode.By ? new Vector3(none, none, none) : now;
         given = new Vector3(Number(args, "x", given.x), Number(args, "y", given.y), Number(args, "z", given.z));
-        tween.from = now;
+        tween.from = mode == Mode.From ? given : now;
         tween.to = mode == Mode.To ? given : mode == Mode.From ? now : kind == "move" ? now + given : Vector3.Scale(now, given);
-        if (mode == Mode.From)
-        {
-            tween.from = given;
-            tween.Set(given);
-        }
+        if (mode == Mode.From) tween.Set(given);
     }
 
     Vector3 Get()

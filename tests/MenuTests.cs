@@ -7,6 +7,13 @@ using Xunit;
 
 public class MenuTests : Play
 {
+    static Upgrade OpenGarage()
+    {
+        Load("Menu");
+        Find("Garage").SetActive(true);
+        return Get<Upgrade>();
+    }
+
     [Fact]
     public void MenuButtonsWaitForTheBackgroundFadeWhileTheMusicStarts()
     {
@@ -103,9 +110,7 @@ public class MenuTests : Play
     public void GarageBrowsesVehiclesWithTheirNamesStatesAndCosts()
     {
         GameManager.Coins = 30;
-        Load("Menu");
-        Find("Garage").SetActive(true);
-        Upgrade garage = Get<Upgrade>();
+        Upgrade garage = OpenGarage();
         Assert.Equal(new[] { "The Annihilator", "AVAILABLE", "", "30" }, new[] { Text("vehicleName"), Text("unlockstatus"), Text("dispvehiclecost"), Text("totalcoins") });
         Assert.True(Open("Vehicle1") && !Open("Vehicle2"));
         Assert.False(garage.prevbtn.enabled);
@@ -124,9 +129,7 @@ public class MenuTests : Play
     public void GarageBuysWithEnoughCoinsOnlyAndKeepsTheVehicleOwned()
     {
         GameManager.Coins = 1200;
-        Load("Menu");
-        Find("Garage").SetActive(true);
-        Upgrade garage = Get<Upgrade>();
+        Upgrade garage = OpenGarage();
         garage.OnNextClick();
         garage.OnNextClick();
         garage.UnlockVehicleClick();
@@ -149,9 +152,7 @@ public class MenuTests : Play
     [Fact]
     public void GarageSharesToUnlockAfterTwoSeconds()
     {
-        Load("Menu");
-        Find("Garage").SetActive(true);
-        Upgrade garage = Get<Upgrade>();
+        Upgrade garage = OpenGarage();
         garage.OnNextClick();
         garage.OnNextClick();
         garage.ShareToUnlockVehicle();
@@ -166,9 +167,7 @@ public class MenuTests : Play
     [Fact]
     public void GarageLoadsTheLevelOnlyWithAnAvailableVehicleAndLeadsToOtherPages()
     {
-        Load("Menu");
-        Find("Garage").SetActive(true);
-        Upgrade garage = Get<Upgrade>();
+        Upgrade garage = OpenGarage();
         garage.OnSettingClick();
         Assert.True(Open("Settings") && !Open("Garage"));
         Find("Garage").SetActive(true);
