@@ -327,7 +327,7 @@ public class Upgrade : MonoBehaviour
 		PlayerPrefsX.SetIntArray("HILLDRIVEVEHUPG",unlockedVehicles);
         dispvehiclecost.text = string.Empty;
         unlockstatus.text = "AVAILABLE";
-
+        UpdateVehicleCost();
     }
     public static bool isUnlockAllVehicles()
     {
