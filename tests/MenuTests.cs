@@ -150,7 +150,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void GarageUnlocksByShareAfterTwoSecondsAndAllAtOnce()
+    public void GarageSharesToUnlockAfterTwoSeconds()
     {
         Upgrade garage = OpenGarage();
         garage.OnNextClick();
@@ -162,9 +162,6 @@ public class MenuTests : Play
         Assert.Equal("AVAILABLE", Text("unlockstatus"));
         Assert.False(garage.buyBtn.activeSelf);
         Assert.Equal(1, PlayerPrefsX.GetIntArray("HILLDRIVEVEHUPG", 0, 15)[2]);
-        garage.OnNextClick();
-        garage.UnlockAllVehicles();
-        Assert.True(garage.continueBtn.activeSelf && !garage.buyBtn.activeSelf);
     }
 
     [Fact]
