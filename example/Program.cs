@@ -67,7 +67,7 @@ public static class Program
             : Engine.FindAll<Component>(false).FirstOrDefault(type.IsInstanceOfType) ?? Engine.FindAll<Component>(true).First(type.IsInstanceOfType);
         MethodInfo method = type.GetMethod(call[1]) ?? throw new ArgumentException("no method " + w[0]);
         // A paid unlock is the store's call, and the store answers unpaid.
-        if (method.Name == "UnlockAllVehicles" || method.Name == "FreeResumesSuccess") throw new ArgumentException(w[0] + ": not bought");
+        if (method.Name == nameof(Upgrade.UnlockAllVehicles) || method.Name == nameof(Crash.FreeResumesSuccess)) throw new ArgumentException(w[0] + ": not bought");
         method.Invoke(target, w.Length > 1 ? new[] { Convert.ChangeType(w[1], method.GetParameters()[0].ParameterType) } : null);
     }
 
