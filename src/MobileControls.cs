@@ -3,8 +3,8 @@ using UnityEngine.UI;
 
 public class MobileControls : MonoBehaviour {
     public static MobileControls instance;
-    float horizontal = 0;
-    float vertical = 0;
+    float throttle = 0;
+    float lean = 0;
     bool acc = false;
     bool brake = false;
     bool leftlean = false;
@@ -13,12 +13,11 @@ public class MobileControls : MonoBehaviour {
     Image fuelui;
     int playerfuel = 0;
     /// <summary>
-    /// fuell is expected in 0..100; fillAmount is fuell / 100, and red rises as fill falls.
+    /// fuel is expected in 0..100; fillAmount is fuel / 100, and red rises as fill falls.
     /// Example: 25 fuel gives fill 0.25 and red 0.75.
     /// </summary>
-    public void SetPlayerFuelGUI(float fuell)
+    public void SetPlayerFuelGUI(float fuel)
     {
-        float fuel = fuell;
         fuelui.fillAmount = fuel / 100;
 
         Color c = fuelui.color;
@@ -47,18 +46,18 @@ public class MobileControls : MonoBehaviour {
     }
 
     /// <summary>
-    /// Throttle axis from -1 to 1, despite the field being named horizontal.
+    /// Throttle axis from -1 to 1.
     /// </summary>
     public float GetAcc()
     {
-        return horizontal;
+        return throttle;
     }
     /// <summary>
-    /// Lean axis from -1 to 1, despite the field being named vertical.
+    /// Lean axis from -1 to 1.
     /// </summary>
     public float GetLean()
     {
-        return vertical;
+        return lean;
     }
     /// <summary>
     /// A child named "FuelBar" with an Image must exist, or the fuel methods fail.
@@ -114,44 +113,44 @@ public class MobileControls : MonoBehaviour {
         {
             // Throttle climbs 0.1 per physics step, reaching 1 after 10 steps; brake sets -1 at
             // once, and release drops it to 0.
-            horizontal += 0.1f;
-            if (horizontal > 1)
+            throttle += 0.1f;
+            if (throttle > 1)
             {
-                horizontal = 1;
+                throttle = 1;
             }
         }
         else if (brake)
         {
-			horizontal=-1;
-            if (horizontal < -1)
+			throttle=-1;
+            if (throttle < -1)
             {
-                horizontal = -1;
+                throttle = -1;
             }
         }
 		else {
-			horizontal=0;
+			throttle=0;
 		}
 
         // A step of 3 pushes lean past the clamp in one step, so lean snaps to -1 or 1; left wins
         // over right.
         if (leftlean)
         {
-            vertical-= 3;
-            if (vertical < -1)
+            lean-= 3;
+            if (lean < -1)
             {
-                vertical = -1;
+                lean = -1;
             }
         }
         else if (rightlean)
         {
-            vertical += 3;
-            if (vertical > 1)
+            lean += 3;
+            if (lean > 1)
             {
-                vertical = 1;
+                lean = 1;
             }
         }
 		else {
-			vertical=0;
+			lean=0;
 		}
     }
 }
