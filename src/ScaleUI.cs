@@ -18,7 +18,7 @@ public class ScaleUI : MonoBehaviour
         {
             // Staggered pop-in. With the defaults, buttons start at 0.2s, 0.4s, 0.6s and so on.
             // ignoretimescale keeps it running while time is paused.
-            iTween.ScaleFrom(buttons[i].gameObject, iTween.Hash("x", (0), "y", (0), "time", (time), "ignoretimescale", true, "islocal", true, "delay", ((i + delay) * buttonQueDelay), "easetype", easetype));
+            iTween.ScaleFrom(buttons[i].gameObject, iTween.Hash("x", 0, "y", 0, "time", time, "ignoretimescale", true, "islocal", true, "delay", (i + delay) * buttonQueDelay, "easetype", easetype));
         }
     }
 }

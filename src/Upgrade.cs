@@ -98,7 +98,7 @@ public class Upgrade : MonoBehaviour
         if (Set3D != null ) { Set3D.SetActive( true); }
 
         // selectedvehicle is stored 1-based by OnVehicleSelection, so it maps straight back here.
-        showingvehicle = ( GameManager.selectedvehicle ); //show selected vehicle by default
+        showingvehicle = GameManager.selectedvehicle; //show selected vehicle by default
         if (vehicles.Length > 0)
         {
             vehicles[0].transform.parent.gameObject.SetActive(true);
@@ -136,29 +136,29 @@ public class Upgrade : MonoBehaviour
         iTween.Stop(striptop);
         striptop.transform.localPosition = stripTopTrans;
         // MoveFrom starts at y = 1300 and ends at the stored rest position.
-        iTween.MoveFrom(striptop, iTween.Hash(new object[] { "y", ( 1300 ), "time", ( 1f ), "delay", ( delay ), "easeType", iTween.EaseType.easeOutSine}));
+        iTween.MoveFrom(striptop, iTween.Hash("y", 1300, "time", 1f, "delay", delay, "easeType", iTween.EaseType.easeOutSine));
         iTween.Stop(mg);
         mg.transform.localPosition = mgTrans;
-        iTween.MoveFrom(mg, iTween.Hash(new object[] { "y", ( 1300 ), "time", ( 1f ), "delay", ( delay + 0.4f ), "easeType", iTween.EaseType.easeOutBack}));
+        iTween.MoveFrom(mg, iTween.Hash("y", 1300, "time", 1f, "delay", delay + 0.4f, "easeType", iTween.EaseType.easeOutBack));
         iTween.Stop(headd);
         // headd, continueBtn and rate have no captured transform. Their scale is reset to one,
         // because ScaleFrom animates from 0 up to the current scale.
         headd.transform.localScale = Vector3.one;
-        iTween.ScaleFrom(headd, iTween.Hash(new object[] { "x", ( 0 ), "y", ( 0 ), "time", ( .5f ), "delay", ( .5f ), "easeType", iTween.EaseType.spring}));
+        iTween.ScaleFrom(headd, iTween.Hash("x", 0, "y", 0, "time", .5f, "delay", .5f, "easeType", iTween.EaseType.spring));
         iTween.Stop(coins);
         coins.transform.localPosition = coinsTrans;
-        iTween.MoveFrom(coins, iTween.Hash(new object[] { "y", ( 1300 ), "time", ( 1f ), "delay", ( delay + 0.8f ), "easeType", iTween.EaseType.easeOutBack}));
+        iTween.MoveFrom(coins, iTween.Hash("y", 1300, "time", 1f, "delay", delay + 0.8f, "easeType", iTween.EaseType.easeOutBack));
         iTween.Stop(watchvidcons);
         watchvidcons.transform.localPosition = watchvidconsTrans;
         // On completion, a looping pulse starts on the video button. The method is found by name,
         // so renaming videoBtnAnim breaks it.
-        iTween.MoveFrom(watchvidcons, iTween.Hash(new object[] { "y", ( 1300 ), "time", ( 1f ), "delay", ( delay + 1 ), "easeType", iTween.EaseType.easeOutBack, "OnComplete", "videoBtnAnim", "OnCompleteTarget", this.gameObject}));
+        iTween.MoveFrom(watchvidcons, iTween.Hash("y", 1300, "time", 1f, "delay", delay + 1, "easeType", iTween.EaseType.easeOutBack, "OnComplete", "videoBtnAnim", "OnCompleteTarget", this.gameObject));
         // The unlock-all button only appears while at least one vehicle is still locked.
         if (!isUnlockAllVehicles())
         {
             iTween.Stop(unlockAllVehicleBtn);
             unlockAllVehicleBtn.transform.localScale = Vector3.one;
-            iTween.ScaleFrom(unlockAllVehicleBtn, iTween.Hash(new object[] { "x", ( 0 ), "y", ( 0 ), "time", ( 1f ), "delay", ( delay + 1f ), "easeType", iTween.EaseType.easeOutBack, "OnComplete", "unlockAllBtnAnim", "OnCompleteTarget", this.gameObject}));
+            iTween.ScaleFrom(unlockAllVehicleBtn, iTween.Hash("x", 0, "y", 0, "time", 1f, "delay", delay + 1f, "easeType", iTween.EaseType.easeOutBack, "OnComplete", "unlockAllBtnAnim", "OnCompleteTarget", this.gameObject));
         }
         else
             unlockAllVehicleBtn.SetActive(false);
@@ -167,38 +167,38 @@ public class Upgrade : MonoBehaviour
         float delay2 = 0.5f;
         iTween.Stop(downstrip);
         downstrip.transform.localPosition = downStripTrans;
-        iTween.MoveFrom(downstrip, iTween.Hash(new object[] { "y", ( -100 ), "time", ( 1f ), "delay", ( delay2 ), "easeType", iTween.EaseType.easeOutSine}));
+        iTween.MoveFrom(downstrip, iTween.Hash("y", -100, "time", 1f, "delay", delay2, "easeType", iTween.EaseType.easeOutSine));
         iTween.Stop(sub);
         sub.transform.localPosition = subTrans;
-        iTween.MoveFrom(sub, iTween.Hash(new object[] { "y", ( -100 ), "time", ( 1f ), "delay", ( delay2 + 0.4f ), "easeType", iTween.EaseType.easeOutBack}));
+        iTween.MoveFrom(sub, iTween.Hash("y", -100, "time", 1f, "delay", delay2 + 0.4f, "easeType", iTween.EaseType.easeOutBack));
         iTween.Stop(fbl);
         fbl.transform.localPosition = fblTrans;
-        iTween.MoveFrom(fbl, iTween.Hash(new object[] { "y", ( -100 ), "time", ( 1f ), "delay", ( delay2 + 0.6f ), "easeType", iTween.EaseType.easeOutBack}));
+        iTween.MoveFrom(fbl, iTween.Hash("y", -100, "time", 1f, "delay", delay2 + 0.6f, "easeType", iTween.EaseType.easeOutBack));
         iTween.Stop(fwl);
         fwl.transform.localPosition = fwlTrans;
-        iTween.MoveFrom(fwl, iTween.Hash(new object[] { "y", ( -100 ), "time", ( 1f ), "delay", ( delay2 + 0.8f ), "easeType", iTween.EaseType.easeOutBack}));
+        iTween.MoveFrom(fwl, iTween.Hash("y", -100, "time", 1f, "delay", delay2 + 0.8f, "easeType", iTween.EaseType.easeOutBack));
         iTween.Stop(stt);
         stt.transform.localPosition = sttTrans;
-        iTween.MoveFrom(stt, iTween.Hash(new object[] { "y", ( -100 ), "time", ( 1f ), "delay", ( delay2 + 1.2f ), "easeType", iTween.EaseType.easeOutBack}));
+        iTween.MoveFrom(stt, iTween.Hash("y", -100, "time", 1f, "delay", delay2 + 1.2f, "easeType", iTween.EaseType.easeOutBack));
         iTween.Stop(buttonsetup);
         buttonsetup.transform.localPosition = buttonSetupTrans;
-        iTween.MoveFrom(buttonsetup, iTween.Hash(new object[] { "y", ( -100 ), "time", ( .5f ), "delay", ( .5f ), "easeType", iTween.EaseType.easeOutSine}));
+        iTween.MoveFrom(buttonsetup, iTween.Hash("y", -100, "time", .5f, "delay", .5f, "easeType", iTween.EaseType.easeOutSine));
         Debug.Log("update vehicleCost 55555555="+continueBtn.transform.localScale);
         iTween.Stop(continueBtn);
         continueBtn.transform.localScale = Vector3.one;
-        iTween.ScaleFrom(continueBtn, iTween.Hash(new object[] { "x", ( 0 ), "y", ( 0 ), "time", ( .5f ), "delay", ( 1f), "easeType", iTween.EaseType.spring}));
+        iTween.ScaleFrom(continueBtn, iTween.Hash("x", 0, "y", 0, "time", .5f, "delay", 1f, "easeType", iTween.EaseType.spring));
         iTween.Stop(rate);
         rate.transform.localScale = Vector3.one;
-        iTween.ScaleFrom(rate, iTween.Hash(new object[] { "x", ( 0 ), "y", ( 0 ), "time", ( .5f ), "delay", ( .5f ), "easeType", iTween.EaseType.spring}));
+        iTween.ScaleFrom(rate, iTween.Hash("x", 0, "y", 0, "time", .5f, "delay", .5f, "easeType", iTween.EaseType.spring));
 
         iTween.Stop(leftstrip);
         leftstrip.transform.localPosition = leftStripTrans;
-        iTween.MoveFrom(leftstrip, iTween.Hash(new object[] { "x", ( -100 ), "time", ( 1f ), "delay", ( 1f ), "easeType", iTween.EaseType.easeOutSine}));
+        iTween.MoveFrom(leftstrip, iTween.Hash("x", -100, "time", 1f, "delay", 1f, "easeType", iTween.EaseType.easeOutSine));
         iTween.Stop(rightstrip);
         rightstrip.transform.localPosition = rightStripTrans;
         // The start point comes from the screen width, so the strip slides in from past the right
         // edge.
-        iTween.MoveFrom(rightstrip, iTween.Hash(new object[] { "x", ( Screen.width + 100 ), "time", ( 1f ), "delay", ( 1f ), "easeType", iTween.EaseType.easeOutSine}));
+        iTween.MoveFrom(rightstrip, iTween.Hash("x", Screen.width + 100, "time", 1f, "delay", 1f, "easeType", iTween.EaseType.easeOutSine));
 
         if (SoundManager.obj)
         {
@@ -209,13 +209,13 @@ public class Upgrade : MonoBehaviour
     void videoBtnAnim()
     {
         Debug.Log("watchVideoBtn");
-        iTween.ScaleTo(watchvidcons, iTween.Hash(new object[] { "x", 1.1f, "y", 1.1f, "time", .5f, "easetype", iTween.EaseType.linear, "looptype", iTween.LoopType.pingPong}));
+        iTween.ScaleTo(watchvidcons, iTween.Hash("x", 1.1f, "y", 1.1f, "time", .5f, "easetype", iTween.EaseType.linear, "looptype", iTween.LoopType.pingPong));
     }
 
     void unlockAllBtnAnim()
     {
         Debug.Log("watchVideoBtn");
-        iTween.ScaleTo(unlockAllVehicleBtn, iTween.Hash(new object[] { "x", 1.1f, "y", 1.1f, "time", .5f, "easetype", iTween.EaseType.linear, "looptype", iTween.LoopType.pingPong}));
+        iTween.ScaleTo(unlockAllVehicleBtn, iTween.Hash("x", 1.1f, "y", 1.1f, "time", .5f, "easetype", iTween.EaseType.linear, "looptype", iTween.LoopType.pingPong));
     }
     void OnDisable()
     {
