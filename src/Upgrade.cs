@@ -79,7 +79,6 @@ public class Upgrade : MonoBehaviour
         {
             Debug.Log("------------ checkForShareBtn");
             
-			int[] vehicles_upg=PlayerPrefsX.GetIntArray("HILLDRIVEVEHUPG",0,vehicles.Length);
 						ShareBtn.SetActive(false);
 						buyBtn.SetActive(true);
 						UpdateVehicleCost();
